@@ -79,7 +79,7 @@ public class MIDIPlayer : MonoBehaviour
     /// <summary>
     /// Note numbers are shifted before playback so every note maps to a key.
     /// </summary>
-    IObservable<MidiFile> GetMidi(string filename) => Observable.Return(new MidiFile(filename))
+    IObservable<MidiFile> GetMidi(string filename) => GetStream(filename).Select(stream => new MidiFile(stream))
         .Do(midi => { midi.CombineTracks(); TransponeInAllowedRange(midi); });
 
     /// <summary>

@@ -1,0 +1,1 @@
+public static class Host { public static void Main() { } }
