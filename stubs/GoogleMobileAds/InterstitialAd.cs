@@ -8,9 +8,8 @@ namespace GoogleMobileAds.Api
 
     public class InterstitialAd
     {
-        readonly string adUnitId;
-        public InterstitialAd(string adUnitId) { this.adUnitId = adUnitId; }
-        public void LoadAd(AdRequest request) => Console.WriteLine("admob: interstitial requested " + adUnitId);
+        public InterstitialAd(string adUnitId) { }
+        public void LoadAd(AdRequest request) => Console.WriteLine("admob: interstitial requested");
         public bool IsLoaded() => false;
         public void Show() { }
     }
