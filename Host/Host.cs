@@ -299,7 +299,8 @@ public static class Host
             Obj("TrackNameText", Obj("ButtonImage", row)).Add<Text>();
             row.Add<Button>().onClick.AddPersistentListener(() =>
             {
-                toggle.isOn = true;
+                // Picks this row's toggle, as the rows' toggle group would.
+                foreach (var other in pad.GetComponentsInChildren<Toggle>()) other.isOn = other == toggle;
                 tracks.LoadTrack();
             });
             var open = n == 1;

@@ -28,7 +28,8 @@ public class NextBtnAndSelectType : MonoBehaviour, IPointerUpHandler {
         });
         this.gameObject.GetComponent<Button>().onClick.AsObservable().Subscribe(b => {
             if (!Unlock.Value) { return; }
-            var type = (TypePiano)Enum.Parse(typeof(TypePiano), this.gameObject.name);
+            GlobalObserver.inst.pType = (TypePiano)Enum.Parse(typeof(TypePiano), this.gameObject.name);
+            NextWindow.SetActive(true);
         });
         SetUnlock();
     }

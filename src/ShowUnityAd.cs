@@ -50,6 +50,7 @@ public class ShowUnityAd : MonoBehaviour
         if (Advertisement.IsReady(ZoneID))
         {
             Advertisement.Show(ZoneID, options);
+            StartCoroutine(WaitForAd());
 
         }
         else

@@ -129,7 +129,7 @@ public class tooglePlayMusic : MonoBehaviour, IPointerClickHandler
                 Unlock.Value = notUnlocked;
                 // true is stored as 1 and false as 0.
                 int t = notUnlocked ? 1 : 0;
-                GameDate.inst.Setunlock(gameObject.name, t);
+                GameDate.inst.Setunlock(NameObject, t);
                 break;
         }
     }
