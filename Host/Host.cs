@@ -141,13 +141,18 @@ public static class Host
         });
         Obj("imageLibrary").Add<imageLibrary>(l => l.backGrounds = Types.Select(Sprite).ToList());
         Obj("ShowUnityAd").Add<ShowUnityAd>();
-        Obj("NativeFeatues").Add<NativeFeatues>();
+        var native = Obj("NativeFeatues").Add<NativeFeatues>();
         Obj("AdMobController").Add<AdMobController>();
         Obj("MainMenu").Add<MainMenuControll>(m =>
         {
             m._Do = Btn("Play", null, "play");
             m._More = Btn("More", null, "moregames");
         });
+        Btn("Toast", null, null, () => native.ShowShortToast("Hello"));
+        Btn("Alert", null, null, native.ShowAlertDialog);
+        Btn("Share", null, null, native.Share);
+        Btn("Camera", null, null, native.OpenCamera);
+        Btn("Notify", null, null, native.SendNotification);
     }
 
     static void Select()

@@ -45,15 +45,10 @@ public class PartsTests : GameTest
     [Fact]
     public void AndroidFeaturesReachThePluginsAndTheAlertButtonsComeBack()
     {
-        var native = NativeFeatues.inst;
-        native.ShowShortToast("hi");
-        native.ShowAlertDialog();
-        native.Share();
-        native.OpenCamera();
-        native.SendNotification();
+        Do("tap Toast", "tap Alert", "tap Share", "tap Camera", "tap Notify");
         const string plugin = "android: ozgurgorgulu.unitydeviceinfoplugin.Native.";
         Assert.Contains(plugin + "SetContext(com.unity3d.player.UnityPlayer.currentActivity)", Printed);
-        Assert.Contains(plugin + "ShowToast(hi, False)", Printed);
+        Assert.Contains(plugin + "ShowToast(Hello, False)", Printed);
         Assert.Contains(plugin + "ShowAlertDialog(This is alert dialog title., Sample message, Dismiss, True)", Printed);
         Assert.Contains(plugin + "Share(This is shared text., Example share intent)", Printed);
         Assert.Contains(plugin + "OpenCamera()", Printed);

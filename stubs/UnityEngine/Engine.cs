@@ -182,6 +182,7 @@ namespace UnityEngine
             doomed.Clear();
             pending = -1;
             quit = false;
+            peak = 0;
             Time.timeScale = 1;
         }
 
