@@ -43,11 +43,7 @@ namespace CSharpSynth.Midi
         {
             var file = new N.MidiFile(stream, false);
             MidiHeader.DeltaTiming = file.DeltaTicksPerQuarterNote;
-            Tracks = Enumerable.Range(0, file.Tracks).Select(t => new MidiTrack
-            {
-                MidiEvents = file.Events[t].Select(Read).ToArray(),
-                TotalTime = (uint)(file.Events[t].LastOrDefault()?.AbsoluteTime ?? 0)
-            }).ToArray();
+            Tracks = Enumerable.Range(0, file.Tracks).Select(t => new MidiTrack { MidiEvents = file.Events[t].Select(Read).ToArray() }).ToArray();
         }
 
         static MidiEvent Read(N.MidiEvent e)
