@@ -251,7 +251,7 @@ public static class Host
             m.changedSPList = Types.Select((t, i) => new sprites
             {
                 pType = (TypePiano)i, Pressed = Sprite(clip + "On"), Statical = Sprite(clip + "Off"), clip = sound, Name = clip,
-                isLock = open, textDefaultColor = Color.white, textSelectedColor = new Color(1, .8f, 0)
+                isLock = !open, textDefaultColor = Color.white, textSelectedColor = new Color(1, .8f, 0)
             }).ToList();
         });
     }

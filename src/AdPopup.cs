@@ -58,7 +58,9 @@ public class AdPopup : MonoBehaviour
         {
             Result.OnNext(ShowResult.Failed);
           Close();
+#if UNITY_ANDROID
             GetComponent<AndroidExtras>().showToast(Localization.GetString("ErrAds"));
+#endif
         }
     }
 

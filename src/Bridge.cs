@@ -38,13 +38,13 @@ public class Bridge : MonoBehaviour
 
     public AudioPlay MidiNoteToKey(int number)
     {
-        // Keys cover notes 48..71, one octave fold extends this to 36..83. For example, 75 gives
-        // 3+24=27, and then 27-12=15.
+        // Keys cover notes 48..71; notes outside fold by whole octaves into the nearest of them.
+        // For example, 75 gives 3+24=27, and then 27-12=15; 96 gives 48-36=12.
         int i = number % 12 + (number / 12 - 4) * 12;
         if (number > 71)
-            return keys[i = i - 12];
+            return keys[i = i - 12 * ((number - 60) / 12)];
         if( number < 48)
-            return keys[i = i + 12];
+            return keys[i = i + 12 * ((59 - number) / 12)];
 
         return keys[i];
     }

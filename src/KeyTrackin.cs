@@ -95,7 +95,7 @@ public class KeyTrackin : MonoBehaviour
             sample++;
         }
         // Releases are checked endShift samples ahead of the window.
-        player.noteOff.Where(e => e.deltaTime >= prev_smp && e.deltaTime - endShift < sample).ToList()
+        player.noteOff.Where(e => e.deltaTime >= prev_smp && e.deltaTime < sample + endShift).ToList()
             .ForEach(e => bridge.MidiNoteToKey(e.parameter1).Release());
         player.noteOn.Where(e => e.deltaTime >= prev_smp && e.deltaTime < sample).ToList()
             .ForEach(e => bridge.MidiNoteToKey(e.parameter1).Press());

@@ -83,12 +83,13 @@ public class MIDIPlayer : MonoBehaviour
         .Do(midi => { midi.CombineTracks(); TransponeInAllowedRange(midi); });
 
     /// <summary>
-    /// Tempo meta gives microseconds per beat; 500000 gives 60000000/500000 = 120 BPM.
+    /// Tempo meta gives microseconds per beat; 500000 gives 60000000/500000 = 120 BPM, which is
+    /// also the default of a file with no tempo event.
     /// </summary>
     int GetBPM()
         => (int)(60000000 / Convert.ToUInt32(
             originMidi.getAllMidiEventsofType(MidiHelper.MidiChannelEvent.None, MidiHelper.MidiMetaEvent.Tempo)
-            .First().Parameters[0]
+            .FirstOrDefault()?.Parameters[0] ?? 500000u
             ));
 
     public void LoadMidi(string name)
@@ -147,9 +148,9 @@ public class MIDIPlayer : MonoBehaviour
             {
                 var e = enumerator.Current;
                 float[] samples = Bridge.GetAudioPlay(e.parameter1).samples;
-                // Voice ends at the next note-off of the same pitch, capped at the sample's
-                // length, then extended by the release fraction.
-                uint off = noteOff.FirstOrDefault(o => o.parameter1 == e.parameter1 && o.deltaTime > e.deltaTime).deltaTime;
+                // Voice ends at the next note-off of the same pitch (with none, at the sample's end),
+                // capped at the sample's length, then extended by the release fraction.
+                uint off = noteOff.FirstOrDefault(o => o.parameter1 == e.parameter1 && o.deltaTime > e.deltaTime)?.deltaTime ?? uint.MaxValue;
                 var relMax = (uint)(samples.Length / channels - 1);
                 var totalMax = e.deltaTime + relMax;
                 off = off > totalMax ? totalMax : off;

@@ -100,9 +100,12 @@ public class tooglePlayMusic : MonoBehaviour, IPointerClickHandler
     {
         GetComponent<AudioSource>().Stop();
         
-        // Set to false before disposing, so the subscriber still stops playback and resets the
-        // sprite.
+        // The subscriber stops playback and resets the sprite; the subscriptions stay for the
+        // next enable, as Start runs only once, and are released at destroy.
         isPlaying.Value = false;
+    }
+    void OnDestroy()
+    {
         dispPlaying.Dispose();
     }
     void Update()
@@ -126,9 +129,9 @@ public class tooglePlayMusic : MonoBehaviour, IPointerClickHandler
                 break;
             case 2:
                 ///ставим локед
-                Unlock.Value = notUnlocked;
-                // true is stored as 1 and false as 0.
-                int t = notUnlocked ? 1 : 0;
+                Unlock.Value = !notUnlocked;
+                // Unlocked is stored as 1 and locked as 0.
+                int t = Unlock.Value ? 1 : 0;
                 GameDate.inst.Setunlock(NameObject, t);
                 break;
         }

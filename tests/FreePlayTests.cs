@@ -35,6 +35,11 @@ public class FreePlayTests : GameTest
         Assert.True(GameObject.Find("Music1").GetComponent<AudioSource>().isPlaying);
         Assert.Equal("DrumsOn", drums.GetComponent<Image>().sprite.name);
         Assert.Equal(drums.selColor, drums.description.color);
+        drums.gameObject.SetActive(false);
+        drums.gameObject.SetActive(true);
+        Assert.Equal("DrumsOff", drums.GetComponent<Image>().sprite.name);
+        Do("tap Music1");
+        Assert.True(Get<AudioSource>("Music1").isPlaying);
         Do("tap StopAll");
         Assert.False(drums.isPlaying.Value);
         Assert.Equal("DrumsOff", drums.GetComponent<Image>().sprite.name);

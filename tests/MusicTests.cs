@@ -26,6 +26,14 @@ public class MusicTests : GameTest
         Assert.False(Player.Play.Value);
         Assert.Equal("play0", Get<Image>("Play").sprite.name);
         Assert.Equal(0u, Player.sample);
+        // No tempo event, a note above the keys' fold and a note that is never turned off.
+        var file = System.IO.Path.GetTempFileName();
+        System.IO.File.WriteAllBytes(file, Convert.FromHexString("4D546864000000060000000101E04D54726B000000110090604000903C40836080604000FF2F00"));
+        Player.LoadMidi(file);
+        System.IO.File.Delete(file);
+        Assert.Equal(120, Player.bpm.Value);
+        Do("tap Play", "frames 20");
+        Assert.True(Player.sample > 0);
     }
 
     [Fact]

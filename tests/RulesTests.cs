@@ -3,12 +3,12 @@ using System.Collections.Generic;
 public class RulesTests : GameTest
 {
     [Fact]
-    public void BridgeFoldsNotesOutsideTheKeysByOneOctave()
+    public void BridgeFoldsNotesOutsideTheKeysByWholeOctaves()
     {
         OpenPiano(true);
         Do("tap Chords.mid");
-        var keys = new[] { 36, 47, 48, 60, 71, 72, 83 }.Select(n => Bridge.GetAudioPlay(n).name);
-        Assert.Equal(new[] { "1", "12", "1", "13", "24", "13", "24" }, keys);
+        var keys = new[] { 35, 36, 47, 48, 60, 71, 72, 83, 84 }.Select(n => Bridge.GetAudioPlay(n).name);
+        Assert.Equal(new[] { "12", "1", "12", "1", "13", "24", "13", "24", "13" }, keys);
     }
 
     [Fact]
