@@ -9,11 +9,11 @@ public class AdPopup : MonoBehaviour
     public static AdPopup instance;
    
 
-    static void Cilck()
+    static void Click()
     {
     }
 
-    static void BackCilck()
+    static void BackClick()
     {
     }
 
@@ -22,7 +22,7 @@ public class AdPopup : MonoBehaviour
     /// </summary>
     public static void Show()
     {
-        Cilck();
+        Click();
         instance.gameObject.SetActive(true);
 
     }
@@ -36,7 +36,7 @@ public class AdPopup : MonoBehaviour
 
     public void Cancel()
     {
-        BackCilck();
+        BackClick();
         Result.OnNext(ShowResult.Skipped);
        Close();
     }
@@ -45,7 +45,7 @@ public class AdPopup : MonoBehaviour
 
     public void ShowRewardedVideo()
     {
-        Cilck();
+        Click();
         if (Advertisement.IsReady (zone))
         {
             // The ad's own result is forwarded unchanged. The popup closes at once, and the result

@@ -159,11 +159,11 @@ public class AudioPlay : MonoBehaviour, IPointerDownHandler, IPointerEnterHandle
 
         public void LoadSamples()
         {
-            var clip = GetComponent<AudioSource>();
+            var source = GetComponent<AudioSource>();
             // GetData returns interleaved channels, so the buffer needs samples times channels
             // floats.
-            samples = new float[clip.clip.samples * clip.clip.channels];
-            clip.clip.GetData(samples, 0);
+            samples = new float[source.clip.samples * source.clip.channels];
+            source.clip.GetData(samples, 0);
         }
 
         /// <summary>

@@ -15,7 +15,7 @@ public class MIDIPlayer : MonoBehaviour
     {
         public float[] data;
         public uint start;
-        public int p;
+        public int position;
         public uint end;
     }
 
@@ -71,10 +71,10 @@ public class MIDIPlayer : MonoBehaviour
 
     IObservable<Stream> GetStream(string filename)
         => Observable.Return(Path.Combine(Application.streamingAssetsPath, filename))
-            .GroupBy(filePath => filePath.Contains("://")).SelectMany(go => go.Key ?
-                go.SelectMany(filePath => ObservableWWW.GetAndGetBytes(filePath))
+            .GroupBy(filePath => filePath.Contains("://")).SelectMany(group => group.Key ?
+                group.SelectMany(filePath => ObservableWWW.GetAndGetBytes(filePath))
                 .Select(bytes => (Stream)new MemoryStream(bytes)) :
-                go.Select(filePath => (Stream)File.OpenRead(filePath))
+                group.Select(filePath => (Stream)File.OpenRead(filePath))
                 );
     /// <summary>
     /// Note numbers are shifted before playback so every note maps to a key.
@@ -159,38 +159,38 @@ public class MIDIPlayer : MonoBehaviour
             }
 
         int i, k;
-        double total = 0, total2 = 0, envelope = 0;
+        double left = 0, right = 0, envelope = 0;
         for (i = 0; i < dataLen; i++)
         {
-            total = 0; total2 = 0;
+            left = 0; right = 0;
 
             k = 0;
             while (k < voices.Count)
             {
-                Voice va = voices[k];
+                Voice voice = voices[k];
                 k++;
 
                 // Voices whose start lies later in this buffer wait until the cursor reaches them.
-                if (va.start > sample && va.p == 0) continue;
+                if (voice.start > sample && voice.position == 0) continue;
 
-                var phase = (double)va.p / (va.end - va.start);
+                var phase = (double)voice.position / (voice.end - voice.start);
                 envelope = phase < atack ? gain * phase / atack : gain;
                 envelope = phase > 1 - release ? gain * (1 - (phase - (1 - release)) / release) : envelope;
 
-                if (va.p > va.end - va.start)
+                if (voice.position > voice.end - voice.start)
                 { // Voice ended, so remove it
                     voices.RemoveAt(--k);
                     continue;
                 }
                 // Reads the sample data as interleaved stereo, two values per frame.
-                total += va.data[va.p * 2] * envelope;
-                total2 += va.data[va.p * 2 + 1] * envelope;
+                left += voice.data[voice.position * 2] * envelope;
+                right += voice.data[voice.position * 2 + 1] * envelope;
 
-                va.p++;
-                voices[k - 1] = va;
+                voice.position++;
+                voices[k - 1] = voice;
             }
-            data[i * 2] = Clamp(total);
-            data[i * 2 + 1] = Clamp(total2);
+            data[i * 2] = Clamp(left);
+            data[i * 2 + 1] = Clamp(right);
 
             // Paused, the cursor stays put while existing voices still play on.
             sample += (uint)(play ? 1 : 0);

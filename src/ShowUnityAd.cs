@@ -81,25 +81,25 @@ public class ShowUnityAd : MonoBehaviour
     {
         // Looks the object up by name after the ad, so it must still be active in the loaded
         // scene.
-        var emptyObject = GameObject.Find(tempUnlockObject);
-        if (emptyObject == null)
+        var unlockObject = GameObject.Find(tempUnlockObject);
+        if (unlockObject == null)
         {
             Debug.LogError("Error emptyObject");
             return;
         }
 
-        if (emptyObject.GetComponent<Selector>())
+        if (unlockObject.GetComponent<Selector>())
         {
             // Writes 1 (unlocked) in the key that Selector.Unlocker reads, then refreshes it.
             PlayerPrefs.SetInt(tempUnlockObject, 1);
             GameObject.Find(tempUnlockObject).GetComponent<Selector>().Unlocker();
         }
-        if (emptyObject.GetComponent<tooglePlayMusic>())
+        if (unlockObject.GetComponent<tooglePlayMusic>())
         {
             // Toggle objects unlock the inspector name NameObjectInToogle, not the tapped object's
             // name.
             GameDate.inst.Setunlock(NameObjectInToogle, 1);
-            emptyObject.GetComponent<tooglePlayMusic>().SetUnlock();
+            unlockObject.GetComponent<tooglePlayMusic>().SetUnlock();
         }
     }
 

@@ -8,7 +8,7 @@ using UnityEngine.Advertisements;
 public class Unlocker : MonoBehaviour
 {
     public Button Do, Back;
-    string tempObj;
+    string unlockKey;
     public string NameObject;
     // Use this for initialization
     void Start()
@@ -17,29 +17,29 @@ public class Unlocker : MonoBehaviour
        {
           
           ShowUnityAd.inst.ShowAd(NameObject);
-          ShowUnityAd.inst.NameObjectInToogle = tempObj;
+          ShowUnityAd.inst.NameObjectInToogle = unlockKey;
 
            // In the editor the unlock is applied here directly, without waiting for an ad result.
            if (Application.isEditor)
            {
-               GameObject temp = GameObject.Find(NameObject);
+               GameObject target = GameObject.Find(NameObject);
 
-               if (temp == null)
+               if (target == null)
                {
                    Debug.LogError("Error emptyObject");return;
                }
 
-               if (temp.GetComponent<Selector>())
+               if (target.GetComponent<Selector>())
                {
                    PlayerPrefs.SetInt(NameObject, 1);
                    GameObject.Find(NameObject).GetComponent<Selector>().Unlocker();
 
                }
-               if (temp.GetComponent<tooglePlayMusic>())
+               if (target.GetComponent<tooglePlayMusic>())
                {
-                   GameDate.inst.Setunlock(tempObj, 1);
+                   GameDate.inst.Setunlock(unlockKey, 1);
 
-                    temp.GetComponent<tooglePlayMusic>().SetUnlock();
+                    target.GetComponent<tooglePlayMusic>().SetUnlock();
                }
                else
                {
@@ -61,7 +61,7 @@ public class Unlocker : MonoBehaviour
     public void Init(string obj,string name)
     {
         gameObject.SetActive(true);
-        tempObj = obj;
+        unlockKey = obj;
         NameObject = name;
 
     }

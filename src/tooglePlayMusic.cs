@@ -114,11 +114,9 @@ public class tooglePlayMusic : MonoBehaviour, IPointerClickHandler
     }
     public void SetUnlock()
     {
-        int temp = GameDate.inst.GetUnlock(NameObject);
-        
         // 0 means locked and 1 means unlocked. 2 falls back to the entry's default lock flag and
         // stores it. Any other value leaves Unlock unchanged.
-        switch (temp)
+        switch (GameDate.inst.GetUnlock(NameObject))
         {
             
             case 0:
@@ -131,25 +129,24 @@ public class tooglePlayMusic : MonoBehaviour, IPointerClickHandler
                 ///ставим локед
                 Unlock.Value = !notUnlocked;
                 // Unlocked is stored as 1 and locked as 0.
-                int t = Unlock.Value ? 1 : 0;
-                GameDate.inst.Setunlock(NameObject, t);
+                GameDate.inst.Setunlock(NameObject, Unlock.Value ? 1 : 0);
                 break;
         }
     }
     void SetParametrs(TypePiano _type)
     {
-        sprites temp = changedSPList.FirstOrDefault(t => t.pType == _type);
+        sprites entry = changedSPList.FirstOrDefault(t => t.pType == _type);
 
         AudioSource sourse = GetComponent<AudioSource>();
-        GetComponent<Image>().sprite = temp.Statical;
-        off = temp.Statical;
-        on = temp.Pressed;
-        sourse.clip = temp.clip;
-        description.text = temp.Name;
-        notUnlocked = temp.isLock;
-        NameObject = temp.clip.name;
-        defColor = temp.textDefaultColor;
-        selColor = temp.textSelectedColor;
+        GetComponent<Image>().sprite = entry.Statical;
+        off = entry.Statical;
+        on = entry.Pressed;
+        sourse.clip = entry.clip;
+        description.text = entry.Name;
+        notUnlocked = entry.isLock;
+        NameObject = entry.clip.name;
+        defColor = entry.textDefaultColor;
+        selColor = entry.textSelectedColor;
     }
 }
 [System.Serializable]
