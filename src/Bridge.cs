@@ -42,9 +42,9 @@ public class Bridge : MonoBehaviour
         // For example, 75 gives 3+24=27, and then 27-12=15; 96 gives 48-36=12.
         int i = number % 12 + (number / 12 - 4) * 12;
         if (number > 71)
-            return keys[i = i - 12 * ((number - 60) / 12)];
+            return keys[i - 12 * ((number - 60) / 12)];
         if( number < 48)
-            return keys[i = i + 12 * ((59 - number) / 12)];
+            return keys[i + 12 * ((59 - number) / 12)];
 
         return keys[i];
     }

@@ -22,7 +22,7 @@ public class Item : MonoBehaviour
     {
         Lock = () =>
         {
-            ((Selectable)gameObject.GetComponentInChildren<Toggle>()).interactable = false;
+            gameObject.GetComponentInChildren<Toggle>().interactable = false;
             SetPersistentListenerState(UnityEngine.Events.UnityEventCallState.Off);
         };
 
@@ -31,7 +31,7 @@ public class Item : MonoBehaviour
         Unlock = (__) =>
         {
             _lock.gameObject.SetActive(false);
-            ((Selectable)gameObject.GetComponentInChildren<Toggle>()).interactable = true;
+            gameObject.GetComponentInChildren<Toggle>().interactable = true;
             SetPersistentListenerState(UnityEngine.Events.UnityEventCallState.RuntimeOnly);
         };
 

@@ -100,7 +100,7 @@ public class MIDIPlayer : MonoBehaviour
             .ObserveOnMainThread()
             .Subscribe(_ =>
             {
-                ((ReactiveProperty<int>)bpm).SetValueAndForceNotify(GetBPM());
+                bpm.SetValueAndForceNotify(GetBPM());
                 sample = 0;
                 midiLoaded.OnNext(Unit.Default);
             });
@@ -124,7 +124,7 @@ public class MIDIPlayer : MonoBehaviour
             // Ticks to samples: at 44100 Hz, 120 BPM and 480 ticks per beat, 480 ticks =
             // 44100*480*60/(120*480) = 22050 samples.
             midi.Tracks[0].MidiEvents[i].deltaTime = deltaTime +
-                (uint)(AudioSettings.outputSampleRate * (long)originMidi.Tracks[0].MidiEvents[i].deltaTime * (60d / (bpm * midi.MidiHeader.DeltaTiming)));
+                (uint)(AudioSettings.outputSampleRate * originMidi.Tracks[0].MidiEvents[i].deltaTime * (60d / (bpm * midi.MidiHeader.DeltaTiming)));
             deltaTime = midi.Tracks[0].MidiEvents[i].deltaTime;
         }
         midi.Tracks[0].TotalTime = midi.Tracks[0].MidiEvents[midi.Tracks[0].MidiEvents.Length - 1].deltaTime;

@@ -71,8 +71,7 @@ public static class MyUtils {
     /// </summary>
     public static void SaveBool(string name, bool value)
     {
-        var valInt = (value) ? 1 : 0;
-        PlayerPrefs.SetInt(name, valInt);
+        PlayerPrefs.SetInt(name, value ? 1 : 0);
     }
 
     public static bool LoadBool(string name)
@@ -83,8 +82,7 @@ public static class MyUtils {
             SaveBool(name, false);
             return false;
         }
-        var value = PlayerPrefs.GetInt(name);
         // Any stored value other than 1 reads as false.
-        return (value == 1) ? true : false;
+        return PlayerPrefs.GetInt(name) == 1;
     }
 }

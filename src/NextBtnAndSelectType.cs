@@ -45,8 +45,7 @@ public class NextBtnAndSelectType : MonoBehaviour, IPointerUpHandler {
         else if (hUnlock == 1) { Unlock.Value = true; }
         else if (hUnlock == 2) {
             Unlock.Value = notUnlocked;
-            var value = notUnlocked ? 1 : 0;
-            GameDate.inst.Setunlock(this.gameObject.name, value);
+            GameDate.inst.Setunlock(this.gameObject.name, notUnlocked ? 1 : 0);
         }
     }
 

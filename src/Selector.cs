@@ -26,8 +26,7 @@ public class Selector : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
     {
         if (PlayerPrefs.HasKey(gameObject.name))
         {
-            var islock = PlayerPrefs.GetInt(gameObject.name);
-            isLock = islock == 0;
+            isLock = PlayerPrefs.GetInt(gameObject.name) == 0;
         }
         else
         {

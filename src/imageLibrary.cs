@@ -27,8 +27,7 @@ public class imageLibrary : MonoBehaviour {
     {
         // Matches by sprite name equal to the enum name; returns null when no sprite carries that
         // name.
-        var res = BgList.FirstOrDefault(img => img.name == type.ToString());
-        return res;
+        return BgList.FirstOrDefault(img => img.name == type.ToString());
     }
 
 }

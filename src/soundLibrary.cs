@@ -84,18 +84,18 @@ public class soundLibrary : MonoBehaviour
         {
             case TypePiano.p1:
                 // Compares only the digits of the clip name, so "C4" and "key4" both match "4".
-                return p1.FirstOrDefault(c => ConvertName(c.name) == number.ToString());
+                return p1.FirstOrDefault(c => ConvertName(c.name) == number);
             case TypePiano.p2:
-                return p2.FirstOrDefault(c => ConvertName(c.name) == number.ToString());
+                return p2.FirstOrDefault(c => ConvertName(c.name) == number);
             case TypePiano.p3:
-                return p3.FirstOrDefault(c => ConvertName(c.name) == number.ToString());
+                return p3.FirstOrDefault(c => ConvertName(c.name) == number);
             case TypePiano.p4:
-                return p4.FirstOrDefault(c => ConvertName(c.name) == number.ToString());
+                return p4.FirstOrDefault(c => ConvertName(c.name) == number);
             default:
                 Debug.LogError("Type parse error in soundLibrary. Return defoult type. Type " + type.ToString());
                 // Fallback compares the full clip name, not the digits only, unlike the cases
                 // above.
-                return p1.FirstOrDefault(c => c.name == number.ToString());
+                return p1.FirstOrDefault(c => c.name == number);
         }
     }
 
