@@ -5,12 +5,11 @@ using System;
 using UnityEngine.Advertisements;
 using System.Collections.Generic;
 
+/// <summary>
+/// One instance kept across scenes, because the ad callback must outlive the menu that started it.
+/// </summary>
 public class ShowUnityAd : MonoBehaviour
 {
-    /// <summary>
-    /// One instance kept across scenes, because the ad callback must outlive the menu that started
-    /// it.
-    /// </summary>
     public static bool isInternetConnected = false;
     public bool UnityTestMode;
     private string tempUnlockObject;
