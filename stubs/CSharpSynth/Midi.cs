@@ -39,9 +39,11 @@ namespace CSharpSynth.Midi
         public MidiTrack[] Tracks;
         public uint BeatsPerMinute;
 
+        /// <summary>Reads the whole file and closes the stream, which the player never closes.</summary>
         public MidiFile(Stream stream)
         {
-            var file = new N.MidiFile(stream, false);
+            N.MidiFile file;
+            using (stream) file = new N.MidiFile(stream, false);
             MidiHeader.DeltaTiming = file.DeltaTicksPerQuarterNote;
             Tracks = Enumerable.Range(0, file.Tracks).Select(t => new MidiTrack { MidiEvents = file.Events[t].Select(Read).ToArray() }).ToArray();
         }
